@@ -287,7 +287,11 @@ namespace Web_Viewer
 
 		private void webBrowser1_Navigated(object sender, WebBrowserNavigatedEventArgs e)
 		{
+			// Detached while Text is set, so an address that is in the typed history does not
+			// start the same navigation again through urlBox1_SelectedIndexChanged.
+			urlBox1.SelectedIndexChanged -= new System.EventHandler(this.urlBox1_SelectedIndexChanged);
 			urlBox1.Text = e.Url.AbsoluteUri;
+			urlBox1.SelectedIndexChanged += new System.EventHandler(this.urlBox1_SelectedIndexChanged);
 
 			string title = e.Url.AbsoluteUri.Substring(e.Url.AbsoluteUri.ToLower().IndexOf("//") + 2);
 
@@ -361,6 +365,8 @@ namespace Web_Viewer
 					}
 				}
 
+				// Going back is marked like the Back button, so it stays in this tab.
+				MovingTabs.Add(uiTemp.Browser);
 				uiTemp.Browser.GoBack();
 				ReverseTabs.Remove(uiTemp);
 			}
