@@ -737,7 +737,7 @@ namespace Web_Viewer
 					WebRequest wr = WebRequest.Create(ui.Browser.Url);
 					WebResponse wrp = wr.GetResponse();
 					StreamReader sr = new StreamReader(wrp.GetResponseStream());
-					path = @"\Temp\" + new Random(DateTime.Now.Millisecond).ToString() + ".htm";
+					path = @"\Temp\" + new Random(DateTime.Now.Millisecond).Next().ToString() + ".htm";
 					StreamWriter fw = File.CreateText(path);
 					fw.Write(sr.ReadToEnd());
 					fw.Close();
@@ -842,7 +842,8 @@ namespace Web_Viewer
 			ui.Browser.Navigate(new Uri(((MenuItem)sender).Text));
 
 			string[] Urls = Options.RecentlyClosedTabs;
-			// Every entry equal to the clicked text is dropped from the list.
+			// Every entry equal to the clicked text is dropped from the list, and the list is cut
+			// to the entries kept.
 			Options.RecentlyClosedTabs = new string[Urls.Length - 1];
 			int Pos = 0;
 			foreach (string Url in Urls)
@@ -852,6 +853,7 @@ namespace Web_Viewer
 					Options.RecentlyClosedTabs[Pos++] = Url;
 				}
 			}
+			Array.Resize(ref Options.RecentlyClosedTabs, Pos);
 			UpdateRecentlyClosedTabs();
 		}
 
