@@ -42,6 +42,7 @@ namespace Web_Viewer
 
 			page1 = new LinkLabel();
 			page1.Dock = DockStyle.Fill;
+			page1.UseMnemonic = false;
 			page1.BackColor = System.Drawing.Color.White;
 			page1.LinkClicked += new LinkLabelLinkClickedEventHandler(page1_LinkClicked);
 			Controls.Add(page1);

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Web_Viewer;
@@ -9,9 +10,11 @@ public class OptionsTests
 	public void PreferencesOkSavesTheOptionsAndCancelKeepsThem()
 	{
 		Form1 form = Ui.Start();
+		Uri current = Ui.Page("current.htm", "x");
+		Ui.Type(form, current.AbsoluteUri);
 		Ui.OnModal(delegate(Form dialog)
 		{
-			dialog.Controls["homepage1"].Text = "http://home.example/";
+			((Button)dialog.Controls["useCurrent1"]).PerformClick();
 			((NumericUpDown)dialog.Controls["historyCapacity1"]).Value = 3;
 			((CheckBox)dialog.Controls["rememberClosedTabs1"]).Checked = false;
 			dialog.Controls["viewSourceApp1"].Text = "/bin/cat \"%1\"";
@@ -28,7 +31,7 @@ public class OptionsTests
 		form.Dispose();
 
 		Form1 again = Ui.Start("", false);
-		Assert.Equal("http://home.example/", again.Options.Homepage);
+		Assert.Equal(current.AbsoluteUri, again.Options.Homepage);
 		Assert.Equal(3, again.Options.TypedURLHistoryCapacity);
 		Assert.False(again.Options.RememberClosedTabs);
 		Assert.Equal("/bin/cat \"%1\"", again.Options.ViewSourceAppPath);
