@@ -169,7 +169,6 @@ namespace Web_Viewer
 				html = WebUtility.HtmlEncode("Web Viewer cannot show " + pending.AbsoluteUri + ":\n" + err.Message);
 			}
 
-
 			url = pending;
 			if (pendingIndex == -1)
 			{
@@ -210,7 +209,7 @@ namespace Web_Viewer
 				string href = Attribute(m.Groups[1].Value, "href");
 				if (href != null && label.Length > 0)
 				{
-					links.Add(new object[] { text.Length, label.Length, new string[] { href, Attribute(m.Groups[1].Value, "target") ?? "" } });
+					links.Add(new LinkLabel.Link(text.Length, label.Length, new string[] { href, Attribute(m.Groups[1].Value, "target") ?? "" }));
 				}
 				text += label;
 				last = m.Index + m.Length;
@@ -219,9 +218,9 @@ namespace Web_Viewer
 
 			page1.Text = text;
 			page1.Links.Clear();
-			foreach (object[] link in links)
+			foreach (LinkLabel.Link link in links)
 			{
-				page1.Links.Add((int)link[0], (int)link[1], link[2]);
+				page1.Links.Add(link);
 			}
 		}
 
