@@ -85,15 +85,23 @@ namespace Web_Viewer
 			// A tab is always opened, so the SelectedIndex lookups below find a page.
 			newTab_Click(null, new EventArgs());
 
-			// A link passed at start-up takes priority over the homepage setting.
-			if (Program.OpenFile != "") // if Web Viewer was started with a link
+			// A link passed at start-up takes priority over the homepage setting. One that is no
+			// address is reported, and the window starts with the blank tab.
+			try
 			{
-				TabInfo tabInfo = (TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag;
-				tabInfo.Browser.Navigate(new Uri(Program.OpenFile));
+				if (Program.OpenFile != "") // if Web Viewer was started with a link
+				{
+					TabInfo tabInfo = (TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag;
+					tabInfo.Browser.Navigate(new Uri(Program.OpenFile));
+				}
+				else if (Options.LoadHomepageOnStart)
+				{
+					((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri(Options.Homepage));
+				}
 			}
-			else if (Options.LoadHomepageOnStart)
+			catch (UriFormatException err)
 			{
-				((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri(Options.Homepage));
+				MessageBox.Show(err.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 			}
 		}
 		#endregion
@@ -207,9 +215,20 @@ namespace Web_Viewer
 				}
 
 				TabInfo ui = (TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag;
+				// Text that is no address is reported, and neither navigated nor kept in the history.
+				Uri uri;
+				try
+				{
+					uri = new Uri(url);
+				}
+				catch (UriFormatException err)
+				{
+					MessageBox.Show(err.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+					return;
+				}
 				// Marked as user navigation, so Navigating does not move this link to a new tab.
 				MovingTabs.Add(ui.Browser);
-				ui.Browser.Navigate(new Uri(url));
+				ui.Browser.Navigate(uri);
 
 				// Add this URL to the typed url history
 				bool UrlInHistory = false;
@@ -566,10 +585,12 @@ namespace Web_Viewer
 				int Selected = tabControl1.SelectedIndex;
 				for (int x = 0; x < Selected; x++)
 				{
+					((TabInfo)tabControl1.TabPages[0].Tag).Browser.Dispose();
 					tabControl1.TabPages[0].Dispose();
 				}
 				while (tabControl1.TabPages.Count > 1)
 				{
+					((TabInfo)tabControl1.TabPages[1].Tag).Browser.Dispose();
 					tabControl1.TabPages[1].Dispose();
 				}
 			}
@@ -601,6 +622,8 @@ namespace Web_Viewer
 			{
 				newTab_Click(sender, new EventArgs());
 			}
+			// The browser goes with its tab: disposing it takes it out of the form's controls.
+			ui.Browser.Dispose();
 			tabControl1.TabPages[TabToClose].Dispose();
 		}
 
@@ -696,10 +719,10 @@ namespace Web_Viewer
 
 				if (Options.SetAsDefaultBrowser)
 				{
-					// The command quotes this executable's path and passes %1 as its argument.
-					// Clearing the option does not remove this entry.
+					// The command, the key's default value, quotes this executable's path and
+					// passes %1 as its argument. Clearing the option does not remove this entry.
 					RegistryKey rk = Registry.ClassesRoot.CreateSubKey(@"htmlfile\Shell\Open\Command");
-					rk.SetValue("Default", "\"" + Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName + "\" \"%1\"");
+					rk.SetValue("", "\"" + Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName + "\" \"%1\"");
 					rk.Close();
 				}
 			}
@@ -733,16 +756,17 @@ namespace Web_Viewer
 				}
 				else // its an online file
 				{
-					// Get source
+					// Get source; the response and the temp file are closed even when a step fails
 					WebRequest wr = WebRequest.Create(ui.Browser.Url);
-					WebResponse wrp = wr.GetResponse();
-					StreamReader sr = new StreamReader(wrp.GetResponseStream());
-					path = @"\Temp\" + new Random(DateTime.Now.Millisecond).Next().ToString() + ".htm";
-					StreamWriter fw = File.CreateText(path);
-					fw.Write(sr.ReadToEnd());
-					fw.Close();
-					sr.Close();
-					wrp.Close();
+					using (WebResponse wrp = wr.GetResponse())
+					using (StreamReader sr = new StreamReader(wrp.GetResponseStream()))
+					{
+						path = @"\Temp\" + new Random(DateTime.Now.Millisecond).Next().ToString() + ".htm";
+						using (StreamWriter fw = File.CreateText(path))
+						{
+							fw.Write(sr.ReadToEnd());
+						}
+					}
 				}
 
 				string AppToUse = "";
@@ -775,9 +799,8 @@ namespace Web_Viewer
 					Arguments += " \"" + path + "\"";
 				}
 
-				// Trim strips surrounding spaces and quotes, so the arguments  "%1" with path P
-				// become P.
-				Process.Start(AppToUse, Arguments.Trim(' ', '\"'));
+				// Trim strips surrounding spaces, so the arguments  "%1" with path P become "P".
+				Process.Start(AppToUse, Arguments.Trim(' '));
 			}
 			catch (Exception err)
 			{
@@ -802,7 +825,14 @@ namespace Web_Viewer
 					newTab_Click(newTabButton1, new EventArgs());
 				}
 
-				((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri(Options.Homepage));
+				try
+				{
+					((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri(Options.Homepage));
+				}
+				catch (UriFormatException err)
+				{
+					MessageBox.Show(err.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+				}
 			}
 		}
 

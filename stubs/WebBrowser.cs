@@ -120,6 +120,15 @@ namespace Web_Viewer
 		}
 
 		/// <summary>
+		///  A disposed browser loads nothing more
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			loader1.Dispose();
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
 		///  The load is queued before Navigating is raised, so it comes before any load that a
 		///  handler starts in another browser, and a cancelled one is dropped
 		/// </summary>

@@ -96,6 +96,11 @@ public class NavigationTests
 		Uri links = Ui.Page("links.htm", "<a href=\"target.htm\">same</a> <a href='target.htm' target=_blank>blank</a>");
 		Ui.Type(form, links.AbsoluteUri);
 
+		Ui.Answer("OK");
+		Ui.Type(form, "two words");
+		Assert.NotNull(Ui.Said);
+		Assert.Equal(links, Ui.Browser(form).Url);
+
 		form.Options.OpenNewLinksMethod = Form1.NewLinkTab.nltReverse;
 		Ui.Tool(form, "Open link in new tab", true);
 		Ui.Follow(Ui.Browser(form), "same");

@@ -75,7 +75,7 @@ public class OptionsTests
 		Ui.Menu(form, "Preferences");
 
 		RegistryKey rk = Registry.ClassesRoot.OpenSubKey(@"htmlfile\Shell\Open\Command");
-		Assert.Equal("\"" + typeof(Form1).Assembly.Location + "\" \"%1\"", rk.GetValue("Default"));
+		Assert.Equal("\"" + typeof(Form1).Assembly.Location + "\" \"%1\"", rk.GetValue(""));
 		form.Dispose();
 	}
 
@@ -98,6 +98,11 @@ public class OptionsTests
 		Assert.Equal(2, Ui.Tabs(form).TabPages.Count);
 		Assert.Equal(1, Ui.Tabs(form).SelectedIndex);
 		Assert.Equal(form.Options.Homepage, Ui.Browser(form).Url.AbsoluteUri);
+
+		form.Options.Homepage = "two words";
+		Ui.Answer("OK");
+		Ui.Menu(form, "Go Home");
+		Assert.NotNull(Ui.Said);
 		form.Dispose();
 	}
 
@@ -114,6 +119,13 @@ public class OptionsTests
 
 		Assert.Equal(Ui.Page("start.htm", "start"), Ui.Browser(form).Url);
 		Assert.Equal("start", Ui.Shown(Ui.Browser(form)));
+		form.Dispose();
+
+		Registry.CurrentUser.CreateSubKey(Ui.Key).SetValue("Homepage", "www.example.com");
+		Ui.Answer("OK");
+		form = Ui.Start("", false);
+		Assert.NotNull(Ui.Said);
+		Assert.Null(Ui.Browser(form).Url);
 		form.Dispose();
 	}
 

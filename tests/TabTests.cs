@@ -89,6 +89,7 @@ public class TabTests
 		Assert.Equal("Untitled", Ui.Tabs(form).SelectedTab.Text);
 		Assert.Null(Ui.Browser(form).Url);
 		Assert.Equal(new[] { second, first }, Closed(form));
+		Assert.Single(form.Controls.OfType<Web_Viewer.WebBrowser>());
 
 		form.Options.RememberClosedTabs = false;
 		Ui.Type(form, first);
@@ -134,6 +135,7 @@ public class TabTests
 		Ui.Answer("Yes");
 		Ui.Menu(form, "Tabs", "Close Other Tabs");
 		Assert.Equal(new[] { kept }, Ui.Tabs(form).TabPages.Cast<TabPage>());
+		Assert.Single(form.Controls.OfType<Web_Viewer.WebBrowser>());
 		form.Dispose();
 	}
 
