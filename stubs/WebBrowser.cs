@@ -124,7 +124,10 @@ namespace Web_Viewer
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			loader1.Dispose();
+			if (disposing)
+			{
+				loader1.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
