@@ -37,20 +37,20 @@ namespace Web_Viewer
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.file1 = new System.Windows.Forms.MenuItem();
 			this.fileOpen1 = new System.Windows.Forms.MenuItem();
 			this.goHome1 = new System.Windows.Forms.MenuItem();
 			this.menuItem11 = new System.Windows.Forms.MenuItem();
 			this.recentlyClosedTabs1 = new System.Windows.Forms.MenuItem();
-			this.menuItem9 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.tabs1 = new System.Windows.Forms.MenuItem();
+			this.newTab1 = new System.Windows.Forms.MenuItem();
 			this.duplicateTab1 = new System.Windows.Forms.MenuItem();
 			this.menuItem6 = new System.Windows.Forms.MenuItem();
 			this.reloadTab1 = new System.Windows.Forms.MenuItem();
 			this.reloadAllTabs1 = new System.Windows.Forms.MenuItem();
 			this.closeOtherTabs1 = new System.Windows.Forms.MenuItem();
 			this.menuItem14 = new System.Windows.Forms.MenuItem();
-			this.menuItem13 = new System.Windows.Forms.MenuItem();
+			this.viewSource1 = new System.Windows.Forms.MenuItem();
 			this.showTabBar1 = new System.Windows.Forms.MenuItem();
 			this.menuItem7 = new System.Windows.Forms.MenuItem();
 			this.closeTab1 = new System.Windows.Forms.MenuItem();
@@ -58,12 +58,12 @@ namespace Web_Viewer
 			this.preferences1 = new System.Windows.Forms.MenuItem();
 			this.fullScreen1 = new System.Windows.Forms.MenuItem();
 			this.menuItem8 = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
-			this.menuItem10 = new System.Windows.Forms.MenuItem();
-			this.menuItem15 = new System.Windows.Forms.MenuItem();
+			this.help1 = new System.Windows.Forms.MenuItem();
+			this.helpContents1 = new System.Windows.Forms.MenuItem();
+			this.helpHomepage1 = new System.Windows.Forms.MenuItem();
 			this.menuItem12 = new System.Windows.Forms.MenuItem();
 			this.about1 = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
+			this.exit1 = new System.Windows.Forms.MenuItem();
 			this.addressBar1 = new System.Windows.Forms.Panel();
 			this.urlBox1 = new System.Windows.Forms.ComboBox();
 			this.go1 = new System.Windows.Forms.Button();
@@ -84,22 +84,22 @@ namespace Web_Viewer
 			// 
 			// mainMenu1
 			// 
-			this.mainMenu1.MenuItems.Add(this.menuItem3);
+			this.mainMenu1.MenuItems.Add(this.file1);
 			// 
-			// menuItem3
+			// file1
 			// 
-			this.menuItem3.MenuItems.Add(this.fileOpen1);
-			this.menuItem3.MenuItems.Add(this.goHome1);
-			this.menuItem3.MenuItems.Add(this.menuItem11);
-			this.menuItem3.MenuItems.Add(this.recentlyClosedTabs1);
-			this.menuItem3.MenuItems.Add(this.menuItem9);
-			this.menuItem3.MenuItems.Add(this.menuItem1);
-			this.menuItem3.MenuItems.Add(this.preferences1);
-			this.menuItem3.MenuItems.Add(this.fullScreen1);
-			this.menuItem3.MenuItems.Add(this.menuItem8);
-			this.menuItem3.MenuItems.Add(this.menuItem5);
-			this.menuItem3.MenuItems.Add(this.menuItem4);
-			this.menuItem3.Text = "F";
+			this.file1.MenuItems.Add(this.fileOpen1);
+			this.file1.MenuItems.Add(this.goHome1);
+			this.file1.MenuItems.Add(this.menuItem11);
+			this.file1.MenuItems.Add(this.recentlyClosedTabs1);
+			this.file1.MenuItems.Add(this.tabs1);
+			this.file1.MenuItems.Add(this.menuItem1);
+			this.file1.MenuItems.Add(this.preferences1);
+			this.file1.MenuItems.Add(this.fullScreen1);
+			this.file1.MenuItems.Add(this.menuItem8);
+			this.file1.MenuItems.Add(this.help1);
+			this.file1.MenuItems.Add(this.exit1);
+			this.file1.Text = "F";
 			// 
 			// fileOpen1
 			// 
@@ -119,25 +119,25 @@ namespace Web_Viewer
 			// 
 			this.recentlyClosedTabs1.Text = "Recently Closed";
 			// 
-			// menuItem9
+			// tabs1
 			// 
-			this.menuItem9.MenuItems.Add(this.menuItem2);
-			this.menuItem9.MenuItems.Add(this.duplicateTab1);
-			this.menuItem9.MenuItems.Add(this.menuItem6);
-			this.menuItem9.MenuItems.Add(this.reloadTab1);
-			this.menuItem9.MenuItems.Add(this.reloadAllTabs1);
-			this.menuItem9.MenuItems.Add(this.closeOtherTabs1);
-			this.menuItem9.MenuItems.Add(this.menuItem14);
-			this.menuItem9.MenuItems.Add(this.menuItem13);
-			this.menuItem9.MenuItems.Add(this.showTabBar1);
-			this.menuItem9.MenuItems.Add(this.menuItem7);
-			this.menuItem9.MenuItems.Add(this.closeTab1);
-			this.menuItem9.Text = "Tabs";
+			this.tabs1.MenuItems.Add(this.newTab1);
+			this.tabs1.MenuItems.Add(this.duplicateTab1);
+			this.tabs1.MenuItems.Add(this.menuItem6);
+			this.tabs1.MenuItems.Add(this.reloadTab1);
+			this.tabs1.MenuItems.Add(this.reloadAllTabs1);
+			this.tabs1.MenuItems.Add(this.closeOtherTabs1);
+			this.tabs1.MenuItems.Add(this.menuItem14);
+			this.tabs1.MenuItems.Add(this.viewSource1);
+			this.tabs1.MenuItems.Add(this.showTabBar1);
+			this.tabs1.MenuItems.Add(this.menuItem7);
+			this.tabs1.MenuItems.Add(this.closeTab1);
+			this.tabs1.Text = "Tabs";
 			// 
-			// menuItem2
+			// newTab1
 			// 
-			this.menuItem2.Text = "New Tab";
-			this.menuItem2.Click += new System.EventHandler(this.newTab_Click);
+			this.newTab1.Text = "New Tab";
+			this.newTab1.Click += new System.EventHandler(this.newTab_Click);
 			// 
 			// duplicateTab1
 			// 
@@ -167,10 +167,10 @@ namespace Web_Viewer
 			// 
 			this.menuItem14.Text = "-";
 			// 
-			// menuItem13
+			// viewSource1
 			// 
-			this.menuItem13.Text = "View Source";
-			this.menuItem13.Click += new System.EventHandler(this.viewSource_Click);
+			this.viewSource1.Text = "View Source";
+			this.viewSource1.Click += new System.EventHandler(this.viewSource_Click);
 			// 
 			// showTabBar1
 			// 
@@ -205,23 +205,23 @@ namespace Web_Viewer
 			// 
 			this.menuItem8.Text = "-";
 			// 
-			// menuItem5
+			// help1
 			// 
-			this.menuItem5.MenuItems.Add(this.menuItem10);
-			this.menuItem5.MenuItems.Add(this.menuItem15);
-			this.menuItem5.MenuItems.Add(this.menuItem12);
-			this.menuItem5.MenuItems.Add(this.about1);
-			this.menuItem5.Text = "Help";
+			this.help1.MenuItems.Add(this.helpContents1);
+			this.help1.MenuItems.Add(this.helpHomepage1);
+			this.help1.MenuItems.Add(this.menuItem12);
+			this.help1.MenuItems.Add(this.about1);
+			this.help1.Text = "Help";
 			// 
-			// menuItem10
+			// helpContents1
 			// 
-			this.menuItem10.Text = "Contents";
-			this.menuItem10.Click += new System.EventHandler(this.menuItem10_Click);
+			this.helpContents1.Text = "Contents";
+			this.helpContents1.Click += new System.EventHandler(this.helpContents1_Click);
 			// 
-			// menuItem15
+			// helpHomepage1
 			// 
-			this.menuItem15.Text = "Homepage";
-			this.menuItem15.Click += new System.EventHandler(this.menuItem15_Click);
+			this.helpHomepage1.Text = "Homepage";
+			this.helpHomepage1.Click += new System.EventHandler(this.helpHomepage1_Click);
 			// 
 			// menuItem12
 			// 
@@ -232,10 +232,10 @@ namespace Web_Viewer
 			this.about1.Text = "About...";
 			this.about1.Click += new System.EventHandler(this.about1_Click);
 			// 
-			// menuItem4
+			// exit1
 			// 
-			this.menuItem4.Text = "Exit";
-			this.menuItem4.Click += new System.EventHandler(this.exit1_Click);
+			this.exit1.Text = "Exit";
+			this.exit1.Click += new System.EventHandler(this.exit1_Click);
 			// 
 			// addressBar1
 			// 
@@ -409,14 +409,14 @@ namespace Web_Viewer
 		/// page opens in a new tab.
 		/// </summary>
 		private System.Windows.Forms.ToolBarButton openLinkToNewTab;
-		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem file1;
 		private System.Windows.Forms.MenuItem fullScreen1;
 		private System.Windows.Forms.MenuItem menuItem8;
-		private System.Windows.Forms.MenuItem menuItem4;
+		private System.Windows.Forms.MenuItem exit1;
 		private System.Windows.Forms.MenuItem menuItem1;
 		private System.Windows.Forms.ComboBox urlBox1;
-		private System.Windows.Forms.MenuItem menuItem9;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem tabs1;
+		private System.Windows.Forms.MenuItem newTab1;
 		private System.Windows.Forms.MenuItem duplicateTab1;
 		private System.Windows.Forms.MenuItem menuItem6;
 		private System.Windows.Forms.MenuItem reloadTab1;
@@ -429,13 +429,13 @@ namespace Web_Viewer
 		private System.Windows.Forms.MenuItem goHome1;
 		private System.Windows.Forms.MenuItem menuItem11;
 		private System.Windows.Forms.MenuItem menuItem14;
-		private System.Windows.Forms.MenuItem menuItem13;
+		private System.Windows.Forms.MenuItem viewSource1;
 		private System.Windows.Forms.MenuItem recentlyClosedTabs1;
-		private System.Windows.Forms.MenuItem menuItem5;
-		private System.Windows.Forms.MenuItem menuItem10;
+		private System.Windows.Forms.MenuItem help1;
+		private System.Windows.Forms.MenuItem helpContents1;
 		private System.Windows.Forms.MenuItem menuItem12;
 		private System.Windows.Forms.MenuItem about1;
-		private System.Windows.Forms.MenuItem menuItem15;
+		private System.Windows.Forms.MenuItem helpHomepage1;
 		private System.Windows.Forms.MenuItem showTabBar1;
 	}
 }

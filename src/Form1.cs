@@ -898,7 +898,7 @@ namespace Web_Viewer
 			}
 		}
 
-		private void menuItem10_Click(object sender, EventArgs e)
+		private void helpContents1_Click(object sender, EventArgs e)
 		{
 			newTab_Click(newTabButton1, new EventArgs());
 			((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + @"\help.htm"));
@@ -910,7 +910,7 @@ namespace Web_Viewer
 			about.ShowDialog();
 		}
 
-		private void menuItem15_Click(object sender, EventArgs e)
+		private void helpHomepage1_Click(object sender, EventArgs e)
 		{
 			newTab_Click(newTabButton1, new EventArgs());
 			((TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag).Browser.Navigate(new Uri("http://www.anbsoftware.example"));
