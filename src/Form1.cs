@@ -392,9 +392,9 @@ namespace Web_Viewer
 
 
 			// Ends the user-navigation mark once this browser has navigated.
-			if (MovingTabs.IndexOf((WebBrowser)sender) >= 0)
+			if (MovingTabs.IndexOf(sender) >= 0)
 			{
-				MovingTabs.Remove((WebBrowser)sender);
+				MovingTabs.Remove(sender);
 			}
 		}
 
@@ -402,8 +402,6 @@ namespace Web_Viewer
 		{
 			stopButton1.Enabled = false;
 			refreshButton1.Enabled = true;
-
-			TabInfo ui = (TabInfo)tabControl1.TabPages[tabControl1.SelectedIndex].Tag;
 
 			// Refreshes the address text and buttons from the selected tab, which may not be the
 			// browser that finished.
